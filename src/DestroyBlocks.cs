@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DestroyBlocks : MonoBehaviour
+{
+    public void DestroyBlocksObject()
+    {
+        Destroy(gameObject);
+    }
+}

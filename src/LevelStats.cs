@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class LevelStats : MonoBehaviour
+{
+    public string levelInstructions;
+}
