@@ -215,13 +215,13 @@ public class PlayerController : MonoBehaviour
 
     void SetFireValue()
     {
-        // Only gun levels 1, 3 and 8 change bullet damage. Any other stored value, including the
+        // Gun levels 1, 2 and 3 set bullet damage 5, 6 and 8. Any other stored value, including the
         // missing-key default of 0, leaves the damage set on the prefab.
         if (PlayerPrefs.GetInt("gunLevel") == 3)
         {
             bullets.GetComponent<BulletScript>().damage = 8f;
         }
-        else if (PlayerPrefs.GetInt("gunLevel") == 8)
+        else if (PlayerPrefs.GetInt("gunLevel") == 2)
         {
             bullets.GetComponent<BulletScript>().damage = 6f;
         }

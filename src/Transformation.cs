@@ -241,20 +241,19 @@ public class Transformation : MonoBehaviour
         Debug.Log("Firsr player is" + GameObject.FindGameObjectWithTag("Player").name);
         if (GameManager.Instance.CurrentPlayer == 1)
         {
-            // Robot HP is always read from Robo_dm1 whatever the current player, and is copied
-            // into that player's excavator DamageManager.
+            // The player's robot HP is copied into that player's excavator DamageManager.
             Excavator_dm1.HP = Robo_dm1.HP;
 
         }
         else if (GameManager.Instance.CurrentPlayer == 2)
         {
-            Excavator_dm2.HP = Robo_dm1.HP;
+            Excavator_dm2.HP = Robo_dm2.HP;
 
         }
 
         else
         {
-            Excavator_dm3.HP = Robo_dm1.HP;
+            Excavator_dm3.HP = Robo_dm3.HP;
         }
         FireButton.SetActive(true);
         excavatorbutton.SetActive(false);
@@ -301,19 +300,19 @@ public class Transformation : MonoBehaviour
 
         if (GameManager.Instance.CurrentPlayer == 1)
         {
-            // HP always flows back into Robo_dm1, matching the source used in rebottoexcavator.
+            // HP flows back into the player's robot, matching the source used in rebottoexcavator.
             Robo_dm1.HP = Excavator_dm1.HP;
 
         }
         else if (GameManager.Instance.CurrentPlayer == 2)
         {
-            Robo_dm1.HP = Excavator_dm2.HP;
+            Robo_dm2.HP = Excavator_dm2.HP;
 
         }
 
         else
         {
-            Robo_dm1.HP = Excavator_dm3.HP;
+            Robo_dm3.HP = Excavator_dm3.HP;
         }
 
         OrbitCameraButton.SetActive(false);

@@ -38,6 +38,7 @@ public class UIManager1 : MonoBehaviour
     public AsyncOperation asyncLevelLoad;
     AudioSource myAudio;
     bool once, once1, once2;
+    Coroutine typer;
     LevelStats levelStats;
 
     void Start()
@@ -82,7 +83,7 @@ public class UIManager1 : MonoBehaviour
     {
 
         mInstruction = FindObjectOfType<LevelStats>().levelInstructions.ToString();
-        StartCoroutine(Typer());
+        typer = StartCoroutine(Typer());
     }
     /// <summary>
     /// Types the instruction text one letter every 0.05 s with a sound per letter, then shows OK 2
@@ -121,15 +122,14 @@ public class UIManager1 : MonoBehaviour
         {
             Debug.Log("Async not loaded!");
         }
-        // The first condition reads "UnlockLevels" and the second reads "UnlockedLevels", so they
-        // test different keys. && binds tighter than ||, so `once` guards each side separately.
+        // && binds tighter than ||, so `once` guards each side separately.
         if (PlayerPrefs.GetInt("coins") >= 25 && !once || PlayerPrefs.GetInt("UnlockLevels") >= 5 && !once)
         {
             once = true;
             lockedImage.SetActive(false);
         }
 
-        if (PlayerPrefs.GetInt("UnlockedLevels") >= 4 || PlayerPrefs.GetInt("coins") >= 25)
+        if (PlayerPrefs.GetInt("UnlockLevels") >= 4 || PlayerPrefs.GetInt("coins") >= 25)
         {
             lockedImage.SetActive(false);
         }
@@ -219,10 +219,12 @@ public class UIManager1 : MonoBehaviour
 
     void WinDelay()
     {
+        Advertisement.Show();
     }
 
     void LoseDelay()
     {
+        Advertisement.Show();
     }
 
 
@@ -232,9 +234,7 @@ public class UIManager1 : MonoBehaviour
     {
         PlayButtonSound();
         helpDailog.gameObject.SetActive(false);
-        // Typer() here creates a new enumerator, so this call does not stop the typing coroutine
-        // already running.
-        StopCoroutine(Typer());
+        StopCoroutine(typer);
         instructionSound.Stop();
         Power_mechanics.instance.StartMission();
     }
@@ -436,6 +436,15 @@ public class UIManager1 : MonoBehaviour
 
     public void ShowRewardedVideo()
     {
+        ShowOptions options = new ShowOptions();
+        options.resultCallback = result =>
+        {
+            if (result == ShowResult.Finished)
+            {
+                RewardedVideoCallBack();
+            }
+        };
+        Advertisement.Show("rewardedVideo", options);
     }
 
     /// <summary>
