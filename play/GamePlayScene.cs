@@ -58,7 +58,7 @@ public static class GamePlayScene
         pc.dumyUperRotation = Make("dumyUperRotation", robot).transform;
         pc.gunMesh = At(Make("gunMesh", robot), 0.5f, 1.5f, 0.5f);
         Make("gunSight", pc.gunMesh, false);
-        pc.bulletSpawnPoint = At(Make("bulletSpawnPoint", pc.gunMesh), 0.5f, 1.5f, 1).transform;
+        pc.bulletSpawnPoint = At(Make("bulletSpawnPoint", robot), 0.5f, 1.5f, 1).transform;
         Make("bulletTrail", pc.bulletSpawnPoint.gameObject);
         pc.bullets = Make("bullets", pc.bulletSpawnPoint.gameObject, true, typeof(ParticleSystem), typeof(BulletScript), typeof(AudioSource)).GetComponent<ParticleSystem>();
         pc.muzzle = Make<ParticleSystem>("muzzle", pc.bulletSpawnPoint.gameObject);
@@ -71,20 +71,21 @@ public static class GamePlayScene
         pc.leftFootStep = new AudioClip { name = "leftFootStep" };
         pc.rightFootStep = new AudioClip { name = "rightFootStep" };
 
-        GameObject mainCam = At(Make("mainCam", null, true, typeof(FollowCamera), typeof(CameraSmoothFollow), typeof(SmoothMouseLook), typeof(ShakeObject)), 0, 2, -5);
+        GameObject mainCam = Make("mainCam", null, true, typeof(FollowCamera), typeof(CameraSmoothFollow), typeof(SmoothMouseLook), typeof(ShakeObject));
         mainCam.GetComponent<FollowCamera>().target = robot.transform;
         mainCam.GetComponent<CameraSmoothFollow>().target = robot.transform;
         mainCam.GetComponent<CameraSmoothFollow>().enabled = false;
         mainCam.GetComponent<SmoothMouseLook>().enabled = false;
         Make<Camera>("camera", Make("cameraPivot", mainCam));
-        pc.mainCam = mainCam.transform;
+        pc.mainCam = At(mainCam, 0, 2, -5).transform;
+        pc.camShakeBackSpeed = 5;
 
         // The player's controls.
         pc.touchPannal = Make("touchPannal", canvas, false);
         pc.crossHair = Make("crossHair", canvas, false, typeof(RectTransform));
         pc.fireButton = Make("fireButton", canvas, false, typeof(CanvasGroup));
-        pc.stompButton = Make("stompButton", canvas);
-        pc.jumpBtn = Make("jumpBtn", canvas);
+        pc.stompButton = Make("stompButton", canvas, false);
+        pc.jumpBtn = Make("jumpBtn", canvas, false);
         pc.TouchPadForOrbitMode = Make("TouchPadForOrbitMode", canvas);
         pc.missileButton = Make("missileButton", canvas, false);
         pc.robotBtn = Make("robotBtn", canvas, false);

@@ -25,11 +25,14 @@ public static class Program
         string line;
         while ((line = Console.ReadLine()) != null)
             Execute(line);
+        // Unity writes PlayerPrefs when the game quits.
+        PlayerPrefs.Save();
         return 0;
     }
 
     /// <summary>
-    /// Stores the level as the level menu would, and loads GamePlay with the player.
+    /// Stores the level as the level menu would, loads GamePlay with the player, and runs its first
+    /// frame, so that its scripts have started before any input.
     /// </summary>
     public static void Start(int level, int player)
     {
@@ -43,6 +46,7 @@ public static class Program
             Console.WriteLine("scene " + name + " loaded");
         };
         SceneManager.LoadScene("GamePlay");
+        Engine.Frame(0.02f);
     }
 
     public static void Execute(string line)
@@ -63,8 +67,8 @@ public static class Program
             Engine.Frame(0.02f);
             CrossPlatformInputManager.SetButtonUp(name);
         }
-        else if (command == "axis" && words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
-            CrossPlatformInputManager.SetAxis(name, value);
+        else if (command == "axis" && words.Length >= 3 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+            CrossPlatformInputManager.SetAxis(string.Join(" ", words[1..^1]), value);
         else if (command == "wait" && words.Length == 2 && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
             for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++)
