@@ -104,7 +104,7 @@ public static class Program
             for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != typeof(Behaviour) && type != typeof(Component); type = type.BaseType)
             {
                 const BindingFlags members = BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly;
-                foreach (FieldInfo field in type.GetFields(members))
+                foreach (FieldInfo field in type.GetFields(members).Where(f => !f.IsDefined(typeof(HideInInspector))))
                     Console.WriteLine("    " + field.Name + ": " + Format(field.GetValue(component)));
                 foreach (PropertyInfo property in type.GetProperties(members).Where(p => p.GetIndexParameters().Length == 0))
                     Console.WriteLine("    " + property.Name + ": " + Format(property.GetValue(component)));

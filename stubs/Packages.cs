@@ -5,7 +5,8 @@ using UnityEngine;
 
 namespace DG.Tweening
 {
-    public static class DOTween
+    // Only the namespace is used; a namespace exists through a type.
+    internal static class Placeholder
     {
     }
 }

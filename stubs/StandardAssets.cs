@@ -30,7 +30,8 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 namespace UnityStandardAssets.ImageEffects
 {
-    public class BlurOptimized : MonoBehaviour
+    // Only the namespace is used; a namespace exists through a type.
+    internal static class Placeholder
     {
     }
 }

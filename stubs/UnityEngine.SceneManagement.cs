@@ -8,7 +8,7 @@ namespace UnityEngine.SceneManagement
     {
         // The host's builder of a scene by name; scenes are not files here.
         public static Action<string> build;
-        static AsyncOperation pending;
+        internal static AsyncOperation pending;
 
         public static void LoadScene(string sceneName) => Engine.Load(sceneName);
 

@@ -31,6 +31,7 @@ namespace UnityEngine
             Time.time = 0;
             Time.timeScale = 1;
             CrossPlatformInputManager.Reset();
+            SceneManager.pending = null;
             errors = 0;
         }
 
