@@ -13,6 +13,8 @@ using UnityStandardAssets.CrossPlatformInput;
 /// </summary>
 public static class Program
 {
+    const float frameTime = 0.02f;
+
     public static int Main(string[] args)
     {
         if (args.Length != 2 || !int.TryParse(args[0], out int level) || !int.TryParse(args[1], out int player) || player < 1 || player > 3)
@@ -46,7 +48,7 @@ public static class Program
             Console.WriteLine("scene " + name + " loaded");
         };
         SceneManager.LoadScene("GamePlay");
-        Engine.Frame(0.02f);
+        Engine.Frame(frameTime);
     }
 
     public static void Execute(string line)
@@ -64,15 +66,15 @@ public static class Program
         else if (command == "tap" && name != null)
         {
             CrossPlatformInputManager.SetButtonDown(name);
-            Engine.Frame(0.02f);
+            Engine.Frame(frameTime);
             CrossPlatformInputManager.SetButtonUp(name);
         }
         else if (command == "axis" && words.Length >= 3 && float.TryParse(words[^1], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
             CrossPlatformInputManager.SetAxis(string.Join(" ", words[1..^1]), value);
         else if (command == "wait" && words.Length == 2 && float.TryParse(name, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
         {
-            for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++)
-                Engine.Frame(0.02f);
+            for (int frame = 0; frame < Math.Round(seconds / frameTime); frame++)
+                Engine.Frame(frameTime);
         }
         else if ((command == "click" && words.Length >= 3 || command == "touch" || command == "show") && target == null)
             Console.WriteLine("no object named " + name);

@@ -29,8 +29,9 @@ namespace UnityEngine
             {
                 Vector3 toCentre = collider.transform.position - origin;
                 float along = Vector3.Dot(toCentre, ray);
-                float miss = Vector3.Dot(toCentre, toCentre) - along * along;
-                if (Vector3.Dot(toCentre, toCentre) <= radius * radius || miss > radius * radius)
+                float squared = Vector3.Dot(toCentre, toCentre);
+                float miss = squared - along * along;
+                if (squared <= radius * radius || miss > radius * radius)
                     continue;
                 float distance = along - System.MathF.Sqrt(radius * radius - miss);
                 if (distance >= 0 && distance <= maxDistance && distance < hitInfo.distance)

@@ -142,7 +142,7 @@ namespace UnityEngine
         // or off; a scene that is loading gets them once it is whole.
         internal void Refresh()
         {
-            if (Engine.loading || gameObject == null)
+            if (Engine.loading)
                 return;
             bool active = gameObject.activeInHierarchy && !destroyed;
             if (active && !awoken)
