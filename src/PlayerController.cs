@@ -323,7 +323,7 @@ public class PlayerController : MonoBehaviour
             // Sound, shake and hit raycast run at most once per fireRateSound seconds while the
             // button is held. The visible bullets come from the particle emission set in Start,
             // not from this block.
-            if (Time.time > nextFireTimeSound + fireRateSound)
+            if (Time.time > nextFireTimeSound)
             {
                 nextFireTimeSound = Time.time;
                 if (mainCam.GetComponent<ShakeObject>())
@@ -375,9 +375,7 @@ public class PlayerController : MonoBehaviour
                 }
                 bullets.GetComponent<AudioSource>().Play();
                 // After the reset to Time.time just above, this pushes nextFireTimeSound one
-                // period ahead. The check then compares against nextFireTimeSound + fireRateSound,
-                // so consecutive shots are spaced two periods apart. For example, with 0.2 the
-                // spacing is about 0.4 seconds.
+                // period ahead, so consecutive shots are spaced fireRateSound apart.
                 nextFireTimeSound += fireRateSound;
             }
         }
@@ -386,13 +384,13 @@ public class PlayerController : MonoBehaviour
         {
             // GetButtonDown means holding the button fires one missile only. The player has to tap
             // again once the cooldown has passed.
-            if (Time.time > nextFireTime + missileRate)
+            if (Time.time > nextFireTime)
             {
                 nextFireTime = Time.time;
                 mainCam.GetComponent<ShakeObject>().ShakeCamera(0.05f, 0.2f);
                 Instantiate(missile,bulletSpawnPoint.position, bulletSpawnPoint.rotation);
-                // The missile timer uses the same pattern: with missileRate 2, a second missile
-                // needs more than 4 seconds after the first.
+                // The missile timer uses the same pattern: a second missile needs more than
+                // missileRate seconds after the first.
                 nextFireTime += missileRate;
             }
         }

@@ -39,10 +39,10 @@ public class PlayerTests : GameTest
         Assert.Equal(true, Get<Animator>("Player").parameters["Shoot"]);
         Assert.True(Get<ParticleSystem>("bullets").isPlaying && Get<ParticleSystem>("muzzle").isPlaying && Get<AudioSource>("bullets").isPlaying);
         Assert.NotEqual("(0, 2, -5)", Obj("mainCam").transform.position.ToString());
-        Assert.Equal(20, Get<EnemyFireGrounded>("enemySoldier").health);
+        Assert.Equal(10, Get<EnemyFireGrounded>("enemySoldier").health);
         Run("wait 2.7");
         Assert.DoesNotContain(Engine.objects, o => o.name is "enemySoldier" or "enemyPlane" or "block");
-        Assert.Equal(90, Get<EnemyFireGrounded>("carGunner").health);
+        Assert.Equal(20, Get<EnemyFireGrounded>("carGunner").health);
         Run("release FireBullets", "wait 0.02");
         Assert.Equal(false, Get<Animator>("Player").parameters["Shoot"]);
         Assert.False(Get<ParticleSystem>("bullets").isPlaying || Get<ParticleSystem>("muzzle").isPlaying);
@@ -68,7 +68,7 @@ public class PlayerTests : GameTest
         Start(2);
         Run("wait 2.1", "tap FireMissile", "tap FireMissile");
         Assert.Single(Engine.objects, o => o.name == "missile(Clone)");
-        Run("wait 4.1", "tap FireMissile");
+        Run("wait 2.1", "tap FireMissile");
         Assert.Equal(2, Engine.objects.Count(o => o.name == "missile(Clone)"));
     }
 
