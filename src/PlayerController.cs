@@ -208,8 +208,8 @@ public class PlayerController : MonoBehaviour
 
     public void DecreaseTotalCount()
     {
-        RescueCount.text = "" + (GameManager.Instance.noOfkills - GameManager.Instance.Objectives) + "";
-        Debug.Log("DecreaseTotalCount with " + (GameManager.Instance.noOfkills - GameManager.Instance.Objectives) + "");
+        RescueCount.text = "" + (GameManager.Instance.noOfkills - GameManager.Instance.Objectives);
+        Debug.Log("DecreaseTotalCount with " + (GameManager.Instance.noOfkills - GameManager.Instance.Objectives));
         Debug.Log("Total objective  are " + GameManager.Instance.noOfkills);
     }
 

@@ -82,7 +82,7 @@ public class UIManager1 : MonoBehaviour
     public void ShowInstruction()
     {
 
-        mInstruction = FindObjectOfType<LevelStats>().levelInstructions.ToString();
+        mInstruction = FindObjectOfType<LevelStats>().levelInstructions;
         typer = StartCoroutine(Typer());
     }
     /// <summary>
